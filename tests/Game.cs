@@ -1,0 +1,64 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh, as a new run of the example with no saved prefs, and plays commands.
+/// </summary>
+public static class Game
+{
+	public static void Start(params string[] prefs)
+	{
+		PlayerPrefs.DeleteAll();
+		foreach (var pref in prefs)
+		{
+			PlayerPrefs.SetString(pref.Split('=')[0], pref.Split('=')[1]);
+		}
+		PlayerController.aimSensitivity = 240;
+		PlayerController.deaths = 0;
+		Fade.alphaVal = 0;
+		AudioListener.volume = 1;
+		QualitySettings.SetQualityLevel(1, true);
+		Program.Start();
+	}
+
+	/// <summary>
+	/// Starts in "Omaha", as Play from the menu leads to; with skipIntro the intro clip's last
+	/// event hands over to the default controller at once.
+	/// </summary>
+	public static PlayerController Omaha(bool skipIntro = true)
+	{
+		Start();
+		Host.LoadScene("Omaha");
+		if (skipIntro)
+		{
+			Play("wait 4", "send Hands ChangeAnimator 1", "wait 1");
+		}
+		return Player;
+	}
+
+	public static string Play(params string[] commands)
+	{
+		var output = new StringWriter();
+		foreach (var command in commands)
+		{
+			Program.Execute(command, output);
+		}
+		return output.ToString();
+	}
+
+	public static PlayerController Player { get { return Object.FindObjectOfType<PlayerController>(); } }
+
+	public static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static Host.Drawn Drawn(string style)
+	{
+		return Host.drawn.LastOrDefault(d => d.style == style);
+	}
+}
