@@ -124,6 +124,10 @@ public static class Program
 		{
 			state += " sanity " + PlayerController.mentalHealth;
 		}
+		if (t.GetComponent<Light>() != null)
+		{
+			state += " shadows " + t.GetComponent<Light>().shadows;
+		}
 		output.WriteLine(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " " + t.position + state);
 		for (int i = 0; i < t.childCount; i++)
 		{

@@ -61,4 +61,9 @@ public static class Game
 	{
 		return Host.drawn.LastOrDefault(d => d.style == style);
 	}
+
+	public static Host.Drawn Text(string start)
+	{
+		return Host.drawn.FirstOrDefault(d => d.text != null && d.text.StartsWith(start));
+	}
 }

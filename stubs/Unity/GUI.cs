@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		internal static void Record(string kind, GUIStyle style, string text, Rect? rect)
 		{
-			Host.drawn.Add(new Host.Drawn { kind = kind, style = style == null ? "" : style.name, text = text, rect = rect, alpha = color.a });
+			Host.drawn.Add(new Host.Drawn { kind = kind, style = style == null ? "" : style.name, text = text, rect = rect, color = color });
 		}
 
 		internal static bool Pressed(GUIStyle style)

@@ -66,7 +66,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool inScene;
-		[NonSerialized] internal bool awoken;
 		public string tag = "Untagged";
 		public int layer;
 		bool active = true;
