@@ -507,7 +507,7 @@ public class PlayerController : Entity
                     // A constant -8.4 fall per second that is not scaled by moveSpeed, so it still
                     // applies when movement is locked.
                     motion = transform.rotation * new Vector3(sideSpeed, -8.4f, forwardSpeed);
-                    motion *= (Mathf.Abs(xMovPercent) == 100 && Mathf.Abs(yMovePercent) == 100) ? .7f : 1f;
+                    motion *= (Mathf.Abs(xMovPercent) == 1 && Mathf.Abs(yMovePercent) == 1) ? .7f : 1f;
                     GetComponent<CharacterController>().Move(motion * Time.deltaTime);
                     if (handAnim.runtimeAnimatorController.name == "DefaultController")
                     {

@@ -10,8 +10,7 @@ public class EngineJobsTests
 	[Fact]
 	public void ShotEnemyDiesCountsTheKillAndTheFifteenthEarnsMedalThird()
 	{
-		var player = Game.Omaha(skipIntro: false);
-		Game.Play("wait 16");
+		Game.Omaha();
 		PlayerPrefs.SetInt("Kills", 14);
 		Game.Play("touch 3 1200 230", "wait 7", "lift 3", "wait 0.5");
 		Assert.Null(GameObject.Find("Enemy1"));

@@ -26,16 +26,16 @@ public static class Game
 	}
 
 	/// <summary>
-	/// Starts in "Omaha", as Play from the menu leads to; with skipIntro the intro clip's last
-	/// event hands over to the default controller at once.
+	/// Starts in "Omaha", as Play from the menu leads to; unless told to stay in the intro, plays
+	/// it through until its clip has handed the soldier over to the default controller.
 	/// </summary>
-	public static PlayerController Omaha(bool skipIntro = true)
+	public static PlayerController Omaha(bool stayInIntro = false)
 	{
 		Start();
 		Host.LoadScene("Omaha");
-		if (skipIntro)
+		if (!stayInIntro)
 		{
-			Play("wait 4", "send Hands ChangeAnimator 1", "wait 1");
+			Play("wait 16");
 		}
 		return Player;
 	}
