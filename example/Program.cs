@@ -128,6 +128,10 @@ public static class Program
 		{
 			state += " shadows " + t.GetComponent<Light>().shadows;
 		}
+		if (t.rotation != Quaternion.identity)
+		{
+			state = " rotation " + t.eulerAngles + state;
+		}
 		output.WriteLine(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " " + t.position + state);
 		for (int i = 0; i < t.childCount; i++)
 		{

@@ -59,9 +59,27 @@ namespace UnityEngine
 		internal override Vector3 Size { get { return new Vector3(radius * 2, height, radius * 2); } }
 		internal override Vector3 Center { get { return center; } }
 
-		/// <summary>Moves one axis at a time and stops each at the face of any solid it would newly enter.</summary>
+		/// <summary>
+		/// First pushes out of any solid it was put inside, the shortest way; then moves one axis at
+		/// a time and stops each at the face of any solid it would newly enter.
+		/// </summary>
 		public void Move(Vector3 motion)
 		{
+			foreach (var other in Physics.Solids().Where(c => c.transform.root != transform.root))
+			{
+				Vector3 min, max, omin, omax;
+				Bounds(transform.position, out min, out max);
+				other.Bounds(other.transform.position, out omin, out omax);
+				if (!Physics.Overlap(min, max, omin, omax)) continue;
+				var push = Vector3.zero;
+				float shortest = float.PositiveInfinity;
+				for (int i = 0; i < 3; i++)
+				{
+					if (omax[i] - min[i] < shortest) { shortest = omax[i] - min[i]; push = Vector3.zero; push[i] = shortest; }
+					if (max[i] - omin[i] < shortest) { shortest = max[i] - omin[i]; push = Vector3.zero; push[i] = -shortest; }
+				}
+				transform.position += push;
+			}
 			for (int axis = 0; axis < 3; axis++)
 			{
 				var from = transform.position;
