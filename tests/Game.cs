@@ -47,6 +47,7 @@ public static class Game
 		{
 			Program.Execute(command, output);
 		}
+		Assert.Empty(Host.errors);
 		return output.ToString();
 	}
 

@@ -21,9 +21,9 @@ namespace UnityEngine
 		public static int width = 1280, height = 720;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
-	public enum KeyCode { None, Space, H, Escape, Return }
+	public enum KeyCode { None, Space, H }
 
 	public struct Touch
 	{
@@ -92,14 +92,11 @@ namespace UnityEngine
 			File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value));
 		}
 
-		public static void Reload() { prefs = null; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static string GetString(string key) { return HasKey(key) ? Prefs[key] : ""; }
 		public static int GetInt(string key) { int v; return int.TryParse(GetString(key), out v) ? v : 0; }
-		public static float GetFloat(string key) { float v; return float.TryParse(GetString(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 
 		public static void DeleteAll()
 		{
@@ -171,7 +168,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Hard }
 
 	public class Light : Behaviour
 	{

@@ -5,9 +5,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, MiddleCenter }
-	public enum FontStyle { Normal, Bold }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum TextAnchor { MiddleCenter }
+	public enum FontStyle { Bold }
+	public enum ScaleMode { StretchToFill, ScaleToFit }
 
 	public class GUIStyleState
 	{
@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Vector2 contentOffset;
 		public float fixedHeight, fixedWidth;
 
-		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 
 		/// <summary>A style named by a string is looked up in the current skin; an unknown name is a blank style.</summary>
