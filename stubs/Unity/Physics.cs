@@ -65,7 +65,8 @@ namespace UnityEngine
 		/// </summary>
 		public void Move(Vector3 motion)
 		{
-			foreach (var other in Physics.Solids().Where(c => c.transform.root != transform.root))
+			var others = Physics.Solids().Where(c => c.transform.root != transform.root).ToArray();
+			foreach (var other in others)
 			{
 				Vector3 min, max, omin, omax;
 				Bounds(transform.position, out min, out max);
@@ -88,7 +89,7 @@ namespace UnityEngine
 				Vector3 min0, max0, min, max;
 				Bounds(from, out min0, out max0);
 				Bounds(to, out min, out max);
-				foreach (var other in Physics.Solids().Where(c => c.transform.root != transform.root))
+				foreach (var other in others)
 				{
 					Vector3 omin, omax;
 					other.Bounds(other.transform.position, out omin, out omax);
