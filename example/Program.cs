@@ -128,6 +128,10 @@ public static class Program
 		{
 			state += " shadows " + t.GetComponent<Light>().shadows;
 		}
+		if (t.GetComponent<Camera>() != null)
+		{
+			state += " field of view " + t.GetComponent<Camera>().fieldOfView;
+		}
 		if (t.rotation != Quaternion.identity)
 		{
 			state = " rotation " + t.eulerAngles + state;

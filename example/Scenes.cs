@@ -25,10 +25,13 @@ public static class Scenes
 	public static void Register()
 	{
 		var memento = State("LookingAtMemento", "IsLookingAtMemento", true, 0);
-		gunControllers = new[] { "DefaultController", "ThompsonController", "SpringfieldController", "PistolController" }
+		gunControllers = new[] { "DefaultController", "ThompsonController", "PickupSniper", "PistolController" }
 			.Select(n => Controller(n, State("Idle", null, false, 0), memento,
 				State("Fire", "Fire", false, 0.1f, Event(0, "Shoot")),
 				State("Reload", "Reload", false, 1.2f, Event(0, "StartReload"), Event(0.1f, "PlayReloadSound"), Event(1, "Reload"), Event(1.2f, "StopReload")))).ToArray();
+		var zoom = State("Zoom", "Zooming", true, 0.3f, Event(0.3f, "ActivateZoom", 0));
+		zoom.exit = State("ZoomOut", null, false, 0.2f, Event(0.2f, "ActivateZoom", 1));
+		gunControllers[2].states = gunControllers[2].states.Concat(new[] { zoom }).ToArray();
 		standard = gunControllers[0];
 		intro = Controller("IntroController", State("Intro", null, false, 15, Event(15, "ChangeAnimator", 1)));
 		explosionClip = Controller("Explosion", State("Blast", null, false, 1, Event(1, "DestroySelf")));

@@ -162,6 +162,20 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void SniperAimLooksThroughTheScopeAtLowSensitivity()
+	{
+		var player = Game.Omaha();
+		var camera = player.cam.GetComponent<Camera>();
+		Game.Play("click DownArrow", "wait 0.1", "click springfield", "wait 0.1", "click Aim", "wait 0.5");
+		Assert.Equal(60, camera.fieldOfView);
+		Assert.NotNull(Game.Drawn("Zoom"));
+		Assert.Equal(20, PlayerController.aimSensitivity);
+		Game.Play("click Aim", "wait 0.5");
+		Assert.Null(Game.Drawn("Zoom"));
+		Assert.Equal(240, PlayerController.aimSensitivity);
+	}
+
+	[Fact]
 	public void WeaponListShowsUsableGunsAndSwitchesGunAndAnimator()
 	{
 		var player = Game.Omaha();

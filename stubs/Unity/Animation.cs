@@ -15,7 +15,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// One state of a controller asset: entered when its trigger fires, or held while its bool is
-	/// true; a trigger's state goes back to the default state (the first) when its clip is done.
+	/// true; a trigger's state goes back to the default state (the first) when its clip is done. A held
+	/// state may be left through an exit state, whose clip plays before the default state returns.
 	/// </summary>
 	public class AnimatorState
 	{
@@ -23,6 +24,7 @@ namespace UnityEngine
 		public bool held;
 		public float length;
 		public AnimationEvent[] events = new AnimationEvent[0];
+		public AnimatorState exit;
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -88,7 +90,7 @@ namespace UnityEngine
 						break;
 					}
 			}
-			else if (state.held && !GetBool(state.parameter)) Enter(start);
+			else if (state.held && !GetBool(state.parameter)) Enter(state.exit ?? start);
 			var current = state;
 			stateTime += Time.deltaTime;
 			while (fired < current.events.Length && current.events[fired].time <= stateTime + 1e-4f)
