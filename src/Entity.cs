@@ -31,6 +31,11 @@ public class Entity : MonoBehaviour
 
 	public virtual void Die()
 	{
+		if (dead)
+		{
+			return;
+		}
+		dead = true;
 		if (playersKill)
 		{
 			// The count is stored in PlayerPrefs, so it persists between scenes and sessions.
@@ -49,7 +54,8 @@ public class Entity : MonoBehaviour
 			Instantiate(deathPrefab, transform.position, transform.rotation);
 		}
 
-		// Any damage after this point has no effect, because the object is destroyed.
+		// The object is destroyed at the end of the frame; until then, dead stops a second hit from
+		// dying again.
 		Destroy(gameObject);
 	}
 }

@@ -133,15 +133,19 @@ public class SoldierTests
 	}
 
 	[Fact]
-	public void EntityHealthStopsAtZeroWhenItDies()
+	public void EntityHealthStopsAtZeroAndItDiesOnlyOnce()
 	{
 		Game.Omaha();
 		var enemy = Game.Find<Entity>("Enemy1");
+		int deaths = Host.Objects.Count(g => g.name == "DeadEnemy(Clone)");
 		enemy.TakeDamage(25);
 		Assert.Equal(0, enemy.health);
+		enemy.playersKill = true;
+		enemy.TakeDamage(2);
 		Game.Play("wait 0.1");
 		Assert.Null(GameObject.Find("Enemy1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Kills"));
+		Assert.Equal(deaths + 1, Host.Objects.Count(g => g.name == "DeadEnemy(Clone)"));
 	}
 
 	[Fact]
