@@ -900,12 +900,12 @@ public class PlayerController : Entity
     }
     /// <summary>
     /// Positive values lower sanity and negative values restore it. The result is clamped to
-    /// 0..100.
+    /// 0..maxMentalHealth.
     /// </summary>
     public void TakeMentalDamage(float dmg)
     {
         mentalHealth -= dmg;
-        mentalHealth = Mathf.Clamp(mentalHealth, 0f, 100f);
+        mentalHealth = Mathf.Clamp(mentalHealth, 0f, maxMentalHealth);
     }
 
     /// <summary>

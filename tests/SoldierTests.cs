@@ -206,6 +206,9 @@ public class SoldierTests
 		Assert.True(player.handAnim.GetBool("IsLookingAtMemento"));
 		Game.Play("wait 1");
 		Assert.InRange(PlayerController.mentalHealth - sanity, 9f, 11f);
+		player.maxMentalHealth = 30;
+		Game.Play("wait 0.1");
+		Assert.Equal(30, PlayerController.mentalHealth);
 	}
 
 	[Fact]
