@@ -14,9 +14,9 @@ public class FadeGUI : MonoBehaviour {
     public GameObject[] objToActivate;
 
 	/// <summary>
-	/// Fixed from the screen width when the object is made; a later resize does not change it.
+	/// Fixed from the screen width at Start; a later resize does not change it.
 	/// </summary>
-	private float loadBarLength = Screen.width/1.5f;
+	private float loadBarLength;
 	private float loadBarProg;
 	private AsyncOperation ao;
 
@@ -58,6 +58,7 @@ public class FadeGUI : MonoBehaviour {
     /// it types a name over a black screen, then fades in.
     /// </summary>
     IEnumerator Start(){
+        loadBarLength = Screen.width/1.5f;
         player = ReInput.players.GetPlayer(playerID);
         firstNamesCut = firstNames.Split('|');
         lastNamesCut = lastNames.Split('|');

@@ -47,11 +47,10 @@ public class PlayerController : Entity
     private float xMovePosTemp = -400;
     private float yMovePosTemp = -400;
     /// <summary>
-    /// Sized from the screen when the object is constructed. This uses integer division, so 1080 /
-    /// 24 = 45.
+    /// Sized from the screen at Start. This uses integer division, so 1080 / 24 = 45.
     /// </summary>
-    private float healthBarheight = Screen.height / 24;
-    private float maxHealthBarLength = Screen.width / 4;
+    private float healthBarheight;
+    private float maxHealthBarLength;
 
     [Header("")]
     public Transform cam;
@@ -126,6 +125,8 @@ public class PlayerController : Entity
         injuryOpac = 0;
         // Integer division: 1080 / 5 = 216 px for the stick base, 162 px for the knob.
         analogueSize = Screen.height / 5;
+        healthBarheight = Screen.height / 24;
+        maxHealthBarLength = Screen.width / 4;
         miniAnalogueSize = analogueSize * 0.75f;
         // A square of width/10, inset width/80 from the right and bottom edges. At 1920x1080 that
         // is 192 px at (1704, 864). Crouch sits 1.2 widths to its left, Fire 1.2 heights above,
