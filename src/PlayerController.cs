@@ -269,19 +269,19 @@ public class PlayerController : Entity
 
                 if (!crouching)
                 {
-                    if (GUI.Button(crouchRect, "", "Stand"))
+                    if (GUI.Button(crouchRect, "", "Stand") && Input.touchCount == 0)
                     {
                         SwapCrouch();
                     }
                 }
                 else if (crouching)
                 {
-                    if (GUI.Button(crouchRect, "", "Crouch"))
+                    if (GUI.Button(crouchRect, "", "Crouch") && Input.touchCount == 0)
                     {
                         SwapCrouch();
                     }
                 }
-                if (GUI.Button(aimRect, "", "Aim"))
+                if (GUI.Button(aimRect, "", "Aim") && Input.touchCount == 0)
                 {
                     SwapAim();
                 }
@@ -301,6 +301,8 @@ public class PlayerController : Entity
                 }
                 GUI.color = guiCol;
 
+                // OnGUI runs for several events a frame, so the aim and crouch taps are taken in the
+                // repaint alone; their buttons above answer a mouse, not a touch.
                 foreach (var touch in Input.touches)
                 {
                     if (touch.phase == TouchPhase.Began)
@@ -325,14 +327,14 @@ public class PlayerController : Entity
                             }
                         }
                     }
-                    if (touch.phase == TouchPhase.Began)
+                    if (touch.phase == TouchPhase.Began && Event.current.type == EventType.Repaint)
                     {
                         if (new Rect(aimRect.x, Screen.height - aimRect.y - aimRect.height, aimRect.width, aimRect.height).Contains(touch.position))
                         {
                             SwapAim();
                         }
                     }
-                    if (touch.phase == TouchPhase.Began)
+                    if (touch.phase == TouchPhase.Began && Event.current.type == EventType.Repaint)
                     {
                         if (new Rect(crouchRect.x, Screen.height - crouchRect.y - crouchRect.height, crouchRect.width, crouchRect.height).Contains(touch.position))
                         {

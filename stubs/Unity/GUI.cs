@@ -48,6 +48,15 @@ namespace UnityEngine
 
 	public class GUILayoutOption { }
 
+	public enum EventType { Repaint }
+
+	/// <summary>The GUI event being handled: the stand-in calls OnGUI once a frame, as its repaint.</summary>
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public static class GUI
 	{
 		public static Color color = Color.white;
