@@ -118,6 +118,14 @@ public class MainMenu : MonoBehaviour
         Invoke("Fade", 2.5f);
         Invoke("Fade", 5);
 
+        // On the very first run, the detail, death count and played flag get their defaults.
+        if (PlayerPrefs.GetString("HasPlayed") != "True")
+        {
+            PlayerPrefs.SetString("Detail", "VHigh");
+            PlayerPrefs.SetInt("Deaths", 0);
+            PlayerPrefs.SetString("HasPlayed", "True");
+        }
+
         // The saved detail name is matched back to its index. If nothing matches, the field keeps
         // its serialized value.
         for (int i = 0; i < detailSettings.Length; i++)
@@ -129,14 +137,6 @@ public class MainMenu : MonoBehaviour
             }
         }
         textureSettingSelected = QualitySettings.GetQualityLevel();
-
-        // On the very first run, the detail, death count and played flag get their defaults.
-        if (PlayerPrefs.GetString("HasPlayed") != "True")
-        {
-            PlayerPrefs.SetString("Detail", "VHigh");
-            PlayerPrefs.SetInt("Deaths", 0);
-            PlayerPrefs.SetString("HasPlayed", "True");
-        }
     }
 
     /// <summary>
@@ -179,8 +179,9 @@ public class MainMenu : MonoBehaviour
        
 
         // Everything drawn after this takes the intro fade alpha, until it is reset near the end
-        // of OnGUI.
+        // of OnGUI; the tints below keep it too.
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, guiFade);
+        guiCol.a = guiFade;
 
         // While starting is true, only the long title is shown. Change clears it after the intro.
         if (starting)
@@ -242,7 +243,7 @@ public class MainMenu : MonoBehaviour
                             // GUI.color is a global tint, so it must be restored right after
                             // drawing the highlighted item. Otherwise every later control turns
                             // grey.
-                            GUI.color = Color.grey;
+                            GUI.color = new Color(.5f, .5f, .5f, guiFade);
                             if (GUILayout.Button(string.Empty, mainButtons[i], GUILayout.Height(Screen.width / 12)))
                             {
                                 Invoke(mainButtons[i], 0);
@@ -268,7 +269,7 @@ public class MainMenu : MonoBehaviour
                 // its header is greyed.
                 if (medalSelected)
                 {
-                    GUI.color = Color.grey;
+                    GUI.color = new Color(.5f, .5f, .5f, guiFade);
                     GUI.Box(new Rect(Screen.width - (Screen.width / 4), Screen.height / 4, Screen.width / 4, (Screen.width / 4) / 3.715909f), string.Empty, "Medals");
                     GUI.color = guiCol;
                 }
@@ -358,7 +359,7 @@ public class MainMenu : MonoBehaviour
                 // wraps it within these two while options are open.
                 if (buttonSelected == 0)
                 {
-                    GUI.color = Color.grey;
+                    GUI.color = new Color(.5f, .5f, .5f, guiFade);
                     GUILayout.Box(string.Empty, "Detail", GUILayout.Width(Screen.width / 6), GUILayout.Height((Screen.width / 6) / 3.162162f));
                     GUI.color = guiCol;
                 }
@@ -437,7 +438,7 @@ public class MainMenu : MonoBehaviour
 
                 if (buttonSelected == 1)
                 {
-                    GUI.color = Color.grey;
+                    GUI.color = new Color(.5f, .5f, .5f, guiFade);
                     GUILayout.Box(string.Empty, "Textures", GUILayout.Width(Screen.width / 4), GUILayout.Height((Screen.width / 4) / 4.927928f));
                     GUI.color = guiCol;
                 }
@@ -612,6 +613,7 @@ public class MainMenu : MonoBehaviour
                 if (showingOptions)
                 {
                     showingOptions = false;
+                    pressing = false;
                     foreach (GameObject g in soldiers)
                     {
                         g.SetActive(false);
@@ -736,7 +738,7 @@ public class MainMenu : MonoBehaviour
             // medal panel.
             medalSelected = !medalSelected;
         }
-        else
+        else if (showingOptions)
         {
             if (buttonSelected == 0)
             {

@@ -104,9 +104,13 @@ public class MainMenuTests
 		Game.Play("release Action", "wait 0.1");
 		Assert.NotNull(Game.Drawn("BBack"));
 		Game.Play("axis MovementX -1", "wait 0.1", "axis MovementX 0", "wait 0.3");
-		Assert.Equal("VHigh", PlayerPrefs.GetString("Detail"));
+		Assert.Equal("High", PlayerPrefs.GetString("Detail"));
 		Game.Play("press Crouch", "wait 0.1");
 		Assert.NotNull(Game.Drawn("ASelect"));
+		Game.Play("axis MovementX 1", "wait 0.1", "axis MovementX 0", "wait 0.3", "press Action", "wait 0.1", "release Action", "wait 0.1");
+		Assert.NotNull(Game.Drawn("MedalsTitle"));
+		Game.Play("axis MovementX -1", "wait 0.1", "axis MovementX 0", "wait 0.3");
+		Assert.Equal("High", PlayerPrefs.GetString("Detail"));
 	}
 
 	[Fact]
