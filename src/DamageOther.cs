@@ -16,7 +16,7 @@ public class DamageOther : MonoBehaviour
 				other.GetComponent<Allies>().boomed = true;
 			}
 		
-			if(other.GetComponent<Entity>() && other.tag != transform.root.tag)
+			if(other.GetComponent<Entity>() && other.transform.root.tag != transform.root.tag)
 			{
 				other.GetComponent<Entity>().TakeDamage(damage);
 			}

@@ -87,7 +87,7 @@ public class EndOfGame : MonoBehaviour
 				yield return new WaitForSeconds(0.2f);
 			}
 
-			GetComponent<AudioSource>().PlayOneShot(soundObjs[Random.Range(0, 1)]);
+			GetComponent<AudioSource>().PlayOneShot(soundObjs[Random.Range(0, soundObjs.Length)]);
 			yield return new WaitForSecondsRealtime(typeSpeed);
 			if (typedWords.EndsWith(lastWord))
 			{

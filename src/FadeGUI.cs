@@ -290,8 +290,7 @@ public class FadeGUI : MonoBehaviour {
 			currentLetter = 0;
 			yield return new WaitForSeconds (0.2f);
 		}
-		// Random.Range(0, 1) with ints always returns 0, so only the first sound plays.
-		GetComponent<AudioSource>().PlayOneShot (soundObjs [Random.Range (0, 1)]);
+		GetComponent<AudioSource>().PlayOneShot (soundObjs [Random.Range (0, soundObjs.Length)]);
 		yield return new WaitForSecondsRealtime (typeSpeed);
 
 		if (typedWords.EndsWith (lastWord)) {

@@ -167,6 +167,7 @@ public class Pause : MonoBehaviour
                                 {
                                     Invoke(buttons[i], 0);
                                 }
+                                GUI.color = guiCol;
                             }
                             else if (buttons[buttonSelected] == buttons[i])
                             {
@@ -175,9 +176,8 @@ public class Pause : MonoBehaviour
                                 {
                                     Invoke(buttons[i], 0);
                                 }
-                                // The colour is restored after grey, but not after black (lines
-                                // 139 and 173). A black state carries over to whatever is drawn
-                                // next, until another branch resets it.
+                                // The colour is restored after grey and after black, so neither
+                                // carries over to whatever is drawn next.
                                 GUI.color = guiCol;
                             }
                             else
@@ -204,6 +204,7 @@ public class Pause : MonoBehaviour
                                 {
                                     Invoke(buttons[i], 0);
                                 }
+                                GUI.color = guiCol;
                             }
                             else if (buttons[buttonSelected] == buttons[i])
                             {
