@@ -14,27 +14,23 @@ public static class Fade
 
 	public static IEnumerator FadeScreen(float goal, float seconds)
 	{
-		float elapsedTime = 0;
-		float startVal = alphaVal;
-		while (elapsedTime < seconds)
-		{
-			alphaVal = Mathf.Lerp(startVal, goal, elapsedTime / seconds);
-			elapsedTime += Time.deltaTime;
-			yield return null;
-		}
-		alphaVal = goal;
+		return Lerp(alphaVal, goal, seconds, value => alphaVal = value);
 	}
 
 	public static IEnumerator FadeAudio(float goal, float seconds)
 	{
+		return Lerp(AudioListener.volume, goal, seconds, value => AudioListener.volume = value);
+	}
+
+	static IEnumerator Lerp(float startVal, float goal, float seconds, System.Action<float> set)
+	{
 		float elapsedTime = 0;
-		float startVal = AudioListener.volume;
 		while (elapsedTime < seconds)
 		{
-			AudioListener.volume = Mathf.Lerp(startVal, goal, elapsedTime / seconds);
+			set(Mathf.Lerp(startVal, goal, elapsedTime / seconds));
 			elapsedTime += Time.deltaTime;
 			yield return null;
 		}
-		AudioListener.volume = goal;
+		set(goal);
 	}
 }
