@@ -137,7 +137,7 @@ public class SoldierTests
 	{
 		Game.Omaha();
 		var enemy = Game.Find<Entity>("Enemy1");
-		int deaths = Host.Objects.Count(g => g.name == "DeadEnemy(Clone)");
+		var at = enemy.transform.position;
 		enemy.TakeDamage(25);
 		Assert.Equal(0, enemy.health);
 		enemy.playersKill = true;
@@ -145,7 +145,8 @@ public class SoldierTests
 		Game.Play("wait 0.1");
 		Assert.Null(GameObject.Find("Enemy1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Kills"));
-		Assert.Equal(deaths + 1, Host.Objects.Count(g => g.name == "DeadEnemy(Clone)"));
+		// Only corpses where Enemy1 stood count: the spawner's blasts may kill Enemy2 in the same frames.
+		Assert.Equal(1, Host.Objects.Count(g => g.name == "DeadEnemy(Clone)" && g.transform.position == at));
 	}
 
 	[Fact]
