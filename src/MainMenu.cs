@@ -583,7 +583,7 @@ public class MainMenu : MonoBehaviour
         PlayerPrefs.SetString("Detail", level);
         foreach (DetailSetting d in FindObjectsOfType<DetailSetting>())
         {
-            d.DoShit();
+            d.ApplyDetail();
         }
         GetComponent<AudioSource>().PlayOneShot(buttonPress);
     }
