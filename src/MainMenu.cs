@@ -664,11 +664,11 @@ public class MainMenu : MonoBehaviour
         // schedules Change.
         if (guiFade == 0)
         {
-            StartCoroutine(FadeShit(1, 2f));
+            StartCoroutine(FadeMenu(1, 2f));
         }
         else
         {
-            StartCoroutine(FadeShit(0, 2f));
+            StartCoroutine(FadeMenu(0, 2f));
             Invoke("Change", 2.5f);
         }
     }
@@ -676,14 +676,14 @@ public class MainMenu : MonoBehaviour
     void Change()
     {
         // The main menu appears and fades in over 1 s.
-        starting = false; StartCoroutine(FadeShit(1, 1));
+        starting = false; StartCoroutine(FadeMenu(1, 1));
     }
 
     /// <summary>
     /// The speed parameter is a duration in seconds. The final assignment lands exactly on the
     /// goal, because the last Lerp step stops short of it.
     /// </summary>
-    IEnumerator FadeShit(float goal, float speed)
+    IEnumerator FadeMenu(float goal, float speed)
     {
         float elapsedTime = 0;
         float startVal = guiFade;

@@ -10,11 +10,11 @@ public class ObectiveTing : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other) {
 		if(other.GetComponent<PlayerController>()){
-            DoShit();
+            DestroyAndActivate();
 		}
 	}
 
-    void DoShit(){
+    void DestroyAndActivate(){
         if(objectsToDestroy.Length > 0){
         foreach(var go in objectsToDestroy){
             Destroy(go);
