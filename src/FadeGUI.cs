@@ -38,7 +38,7 @@ public class FadeGUI : MonoBehaviour {
 	public AudioClip[] soundObjs;
 
 	Coroutine co;
-	string[] boi;
+	string[] parts;
 	public bool showDeadGuy;
 
     public bool spawned;
@@ -67,9 +67,9 @@ public class FadeGUI : MonoBehaviour {
             // ReactivatePlayer; index 1 must exist.
             typedWords = writing[1];
             writing = new string[] { writing[0], writing[1], };
-            boi = writing[0].Split(' ');
-            // boi[1] needs a space in the name; a single-word name throws here.
-            lastWord = boi[1];
+            parts = writing[0].Split(' ');
+            // parts[1] needs a space in the name; a single-word name throws here.
+            lastWord = parts[1];
             // Stops the other coroutines on this component only; execution still goes on below
             // after the yield.
             StopAllCoroutines();
@@ -78,10 +78,10 @@ public class FadeGUI : MonoBehaviour {
             PlayerController.playingMission = false;
             // The first-name index stops at 98 and the last-name one at 99, so each list needs at
             // least 99 and 100 entries.
-            writing = new string[] { firstNamesCut[UnityEngine.Random.Range(0, 99)] + " " + lastNamesCut[UnityEngine.Random.Range(0, 100)], string.Empty};
+            writing = new string[] { firstNamesCut[Random.Range(0, 99)] + " " + lastNamesCut[Random.Range(0, 100)], string.Empty};
             typedWords = writing[0];
-            boi = writing[0].Split(' ');
-            lastWord = boi[1];
+            parts = writing[0].Split(' ');
+            lastWord = parts[1];
             GetComponentInChildren<HandAnimEvents>().ActivateCompass();
             StopAllCoroutines();
             yield return null;
@@ -101,10 +101,10 @@ public class FadeGUI : MonoBehaviour {
 
         if (SceneManager.GetActiveScene().name != "Main Menu"){
             // Outside the main menu, writing needs at least four entries for indexes 2 and 3.
-            writing[2] = firstNamesCut[UnityEngine.Random.Range(0, 99)] + " " + lastNamesCut[UnityEngine.Random.Range(0, 100)];
+            writing[2] = firstNamesCut[Random.Range(0, 99)] + " " + lastNamesCut[Random.Range(0, 100)];
             writing[3] = string.Empty;
-            boi = writing[2].Split(' ');
-            lastWord = boi[1];
+            parts = writing[2].Split(' ');
+            lastWord = parts[1];
             co = StartCoroutine(Type());
             // Type clears typing once the typed text ends with lastWord.
             while (typing){
@@ -135,11 +135,11 @@ public class FadeGUI : MonoBehaviour {
     public void DoShadows(){
         if(PlayerPrefs.GetString("Shadows") == "True"){
             foreach(var light in FindObjectsOfType<Light>()){
-                light.shadows = UnityEngine.LightShadows.Hard;
+                light.shadows = LightShadows.Hard;
             }
         }else{
             foreach(var light in FindObjectsOfType<Light>()){
-                light.shadows = UnityEngine.LightShadows.None;
+                light.shadows = LightShadows.None;
             }
         }
     }
@@ -246,9 +246,9 @@ public class FadeGUI : MonoBehaviour {
 	IEnumerator ChangeCharacter(){
 		typedWords = writing[0] + "\n";
 		writing[1] = Random.Range (1909, 1928).ToString () +" - 1944";
-		boi = writing [1].Split ('-');
+		parts = writing [1].Split ('-');
 		// lastWord becomes " 1944", the part after the dash with its leading space.
-		lastWord = boi [1];
+		lastWord = parts [1];
 		currentLetter = 0;
 		currentLine = 1;
 		typing = true;
@@ -257,11 +257,11 @@ public class FadeGUI : MonoBehaviour {
 		typedWords = null;
 		currentLetter = 0;
 		currentLine = 0;
-		writing[0] = firstNamesCut[UnityEngine.Random.Range(0, 99)] + " " + lastNamesCut[UnityEngine.Random.Range(0, 100)];
+		writing[0] = firstNamesCut[Random.Range(0, 99)] + " " + lastNamesCut[Random.Range(0, 100)];
 		writing[1] = string.Empty;
 		writing = new string[]{ writing[0],  string.Empty};
-		boi = writing [0].Split (' ');
-		lastWord = boi [1];
+		parts = writing [0].Split (' ');
+		lastWord = parts [1];
 
 
 		typing = true;
@@ -311,11 +311,11 @@ public class FadeGUI : MonoBehaviour {
 		}
 	}
 
-    public IEnumerator LoadLevelWithRealProgress(string scon){
+    public IEnumerator LoadLevelWithRealProgress(string sceneName){
 
         loading = true;
         yield return new WaitForSeconds(0.25f);
-        ao = SceneManager.LoadSceneAsync(scon);
+        ao = SceneManager.LoadSceneAsync(sceneName);
         // Activation is held back so the bar fills first; Unity stops progress at 0.9 until it is
         // allowed.
         ao.allowSceneActivation = false;
