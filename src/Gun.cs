@@ -103,7 +103,7 @@ public class Gun : MonoBehaviour
 
 				// Spread is random within ±bulletSpread degrees on pitch and yaw. The z term takes
 				// the raw quaternion component, not a Euler angle.
-				Rigidbody newBullet = Instantiate(bullet, firePoint.position, Quaternion.Euler(UnityEngine.Random.Range(firePoint.eulerAngles.x - bulletSpread, firePoint.eulerAngles.x + bulletSpread), UnityEngine.Random.Range(firePoint.eulerAngles.y - bulletSpread, firePoint.eulerAngles.y + bulletSpread), firePoint.rotation.z)) as Rigidbody;
+				Rigidbody newBullet = Instantiate(bullet, firePoint.position, Quaternion.Euler(UnityEngine.Random.Range(firePoint.eulerAngles.x - bulletSpread, firePoint.eulerAngles.x + bulletSpread), UnityEngine.Random.Range(firePoint.eulerAngles.y - bulletSpread, firePoint.eulerAngles.y + bulletSpread), firePoint.rotation.z));
 				newBullet.GetComponent<Bullet>().damage = bulletDamage;
 				newBullet.AddForce(newBullet.transform.forward * bulletSpeed);
 
@@ -114,7 +114,7 @@ public class Gun : MonoBehaviour
 
 			if(muzzleFlash)
 			{
-				GameObject newMuzzleFlash = Instantiate(muzzleFlash, firePoints[0].position, firePoints[0].rotation) as GameObject;
+				GameObject newMuzzleFlash = Instantiate(muzzleFlash, firePoints[0].position, firePoints[0].rotation);
 				newMuzzleFlash.transform.parent = firePoints[0].transform;
 				newMuzzleFlash.transform.Rotate(0,90,0);
 			}
@@ -127,7 +127,7 @@ public class Gun : MonoBehaviour
 
 			if(shell != null)
 			{
-				GameObject newShell = Instantiate(shell, shellEjectionPoint.position, shellEjectionPoint.rotation) as GameObject;
+				GameObject newShell = Instantiate(shell, shellEjectionPoint.position, shellEjectionPoint.rotation);
 				newShell.transform.parent = transform;
 			}
 			
