@@ -1,4 +1,3 @@
-#pragma warning disable 109, 114, 219, 429, 168, 162
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,8 +9,8 @@ public class EndOfGame : MonoBehaviour
 	public int motion;
 	public GUISkin skin;
 	public string typedWords;
-	public float typeSpeed;
-	public string[] writing;
+	public float typeSpeed = 0.1f;
+	public string[] writing = new string[] {"The casualties on D-Day are estimated at 10,000, including 4414 dead."};
 	public string lastWord;
 	public int currentLine;
 	public int currentLetter;
@@ -25,8 +24,8 @@ public class EndOfGame : MonoBehaviour
 		Allies.stopped = false;
 		Phases.phase = 0;
 		StartCoroutine(Fade.FadeScreen(0.5f, 1f));
-		co = StartCoroutine(this.Type());
-		StartCoroutine(this.Animate(10f));
+		co = StartCoroutine(Type());
+		StartCoroutine(Animate(10f));
 		lastWord = "dead.";
 		if (!MainMenu.medalsEarned[0])
 		{
@@ -120,8 +119,8 @@ public class EndOfGame : MonoBehaviour
 		}
 
 		StartCoroutine(Fade.FadeScreen(0.5f, 0.5f));
-		StartCoroutine(this.Animate(12f));
-		co = StartCoroutine(this.Type());
+		StartCoroutine(Animate(12f));
+		co = StartCoroutine(Type());
 	}
 
 	/// <summary>
@@ -158,16 +157,5 @@ public class EndOfGame : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 			SceneManager.LoadScene("Main Menu");
 		}
-	}
-
-	public EndOfGame()
-	{
-		// Default values that apply before the serialized inspector values.
-		this.typeSpeed = 0.1F;
-		this.writing =
-			new string[]
-			{
-				"The casualties on D-Day are estimated at 10,000, including 4414 dead."
-			};
 	}
 }
