@@ -49,7 +49,7 @@ public class PlayerController : Entity
     /// <summary>
     /// Sized from the screen at Start. This uses integer division, so 1080 / 24 = 45.
     /// </summary>
-    private float healthBarheight;
+    private float healthBarHeight;
     private float maxHealthBarLength;
 
     [Header("")]
@@ -94,7 +94,7 @@ public class PlayerController : Entity
     public bool[] gunsThatCanBeUsed;
     public bool changingWeapons;
     public RuntimeAnimatorController[] handAnims;
-    private float xMovPercent;
+    private float xMovePercent;
     private float yMovePercent;
 
     public GUISkin skin;
@@ -125,7 +125,7 @@ public class PlayerController : Entity
         injuryOpac = 0;
         // Integer division: 1080 / 5 = 216 px for the stick base, 162 px for the knob.
         analogueSize = Screen.height / 5;
-        healthBarheight = Screen.height / 24;
+        healthBarHeight = Screen.height / 24;
         maxHealthBarLength = Screen.width / 4;
         miniAnalogueSize = analogueSize * 0.75f;
         // A square of width/10, inset width/80 from the right and bottom edges. At 1920x1080 that
@@ -224,18 +224,18 @@ public class PlayerController : Entity
             }
             GUI.color = healthCol;
             GUI.Box(new Rect((Screen.height / 10), (0), Screen.height / 12, Screen.height / 12), "", "HealthIcon");
-            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 12) / 4, healthBarLength, healthBarheight), "", "HealthBar");
+            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 12) / 4, healthBarLength, healthBarHeight), "", "HealthBar");
             GUI.color = guiCol;
 
             // The back is drawn after the bar, so it sits on top of it.
-            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 12) / 4, maxHealthBarLength, healthBarheight), "", "HealthBack");
+            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 12) / 4, maxHealthBarLength, healthBarHeight), "", "HealthBack");
 
             GUI.Box(new Rect(Screen.height / 10, Screen.height / 12, Screen.height / 10, Screen.height / 10 / 0.8495212f), "", "MentalHealthIcon");
             GUI.color = mentalCol;
             GUI.Box(new Rect((Screen.height / 10), (Screen.height / 12), (Screen.height / 10), Screen.height / 10 / 0.8495212f), "", "MentalHealthIconGear");
-            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 9), mentalHealthBarLength, healthBarheight), "", "HealthBar");
+            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 9), mentalHealthBarLength, healthBarHeight), "", "HealthBar");
             GUI.color = guiCol;
-            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 9), maxHealthBarLength, healthBarheight), "", "HealthBack");
+            GUI.Box(new Rect(((Screen.height / 10)) + (Screen.height / 12) * 1.25f, (Screen.height / 9), maxHealthBarLength, healthBarHeight), "", "HealthBack");
 
             if (injuryOpac > 0)
             {
@@ -458,15 +458,15 @@ public class PlayerController : Entity
                         // 108), a thumb 54 px right gives 0.5, so sideSpeed is 0.5 × 4 = 2. A zero
                         // offset gives radius / 0 = infinity and 100 / infinity = 0, so a centred
                         // stick yields 0 rather than an exception.
-                        xMovPercent = 100f / (analogueSize / 2 / (-(xMovePosTemp - xMovePos)));
+                        xMovePercent = 100f / (analogueSize / 2 / (-(xMovePosTemp - xMovePos)));
                         yMovePercent = 100f / (analogueSize / 2 / (yMovePosTemp - yMovePos));
-                        xMovPercent = xMovPercent / 100f;
+                        xMovePercent = xMovePercent / 100f;
                         yMovePercent = yMovePercent / 100f;
                         // Dead zone of 20% of the radius on each axis, which is 21.6 px when
                         // analogueSize is 216.
-                        if (xMovPercent < -.2f || xMovPercent > .2f)
+                        if (xMovePercent < -.2f || xMovePercent > .2f)
                         {
-                            sideSpeed = xMovPercent * moveSpeed;
+                            sideSpeed = xMovePercent * moveSpeed;
                         }
                         else
                         {
@@ -510,7 +510,7 @@ public class PlayerController : Entity
                     // A constant -8.4 fall per second that is not scaled by moveSpeed, so it still
                     // applies when movement is locked.
                     motion = transform.rotation * new Vector3(sideSpeed, -8.4f, forwardSpeed);
-                    motion *= (Mathf.Abs(xMovPercent) == 1 && Mathf.Abs(yMovePercent) == 1) ? .7f : 1f;
+                    motion *= (Mathf.Abs(xMovePercent) == 1 && Mathf.Abs(yMovePercent) == 1) ? .7f : 1f;
                     GetComponent<CharacterController>().Move(motion * Time.deltaTime);
                     if (handAnim.runtimeAnimatorController.name == "DefaultController")
                     {
@@ -525,7 +525,7 @@ public class PlayerController : Entity
                 // it.
                 if (leftClamp < 0f && rightClamp > 0f)
                 {
-                    xAngle = Mathf.Clamp(xAngle, this.leftClamp, this.rightClamp);
+                    xAngle = Mathf.Clamp(xAngle, leftClamp, rightClamp);
                 }
 
                 // When parented, yaw is set relative to the parent.
@@ -571,7 +571,7 @@ public class PlayerController : Entity
 
                 if (leftClamp < 0f && rightClamp > 0f)
                 {
-                    xAngle = Mathf.Clamp(xAngle, this.leftClamp, this.rightClamp);
+                    xAngle = Mathf.Clamp(xAngle, leftClamp, rightClamp);
                 }
 
                 if (transform.parent != null)
@@ -779,9 +779,9 @@ public class PlayerController : Entity
     /// false ducks this object's AudioSource to 0.15 over 0.25 s, then after 6 s fades it to 0 over
     /// 2 s and disables it. true does only the fade-out.
     /// </summary>
-    public void BoomBaby(bool endy)
+    public void BoomBaby(bool end)
     {
-        if (!endy)
+        if (!end)
         {
             StartCoroutine(VolumeChange(0.15f, .25f, false));
         }
@@ -1165,7 +1165,7 @@ public class PlayerController : Entity
         float elapsedTime = 0F;
         Vector3 startPos = transform.position;
         Quaternion startRot = transform.rotation;
-        Vector3 endPos = transform.position - Vector3.up * 2 - Vector3.right * 2; ;
+        Vector3 endPos = transform.position - Vector3.up * 2 - Vector3.right * 2;
         Quaternion endRot = Quaternion.Euler(0, xAngle, 90);
         while (elapsedTime < 0.25f)
         {
