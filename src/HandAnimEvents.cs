@@ -40,7 +40,7 @@ public class HandAnimEvents : MonoBehaviour {
         GetComponent<Animator>().runtimeAnimatorController = animControllers[i];
         // Leaving a controller named "DefaultController" turns InWater on; being at or above 2.3
         // on Y then turns it off again.
-        if((GetComponent<Animator>().runtimeAnimatorController).name == "DefaultController"){
+        if(GetComponent<Animator>().runtimeAnimatorController.name == "DefaultController"){
             GetComponent<Animator>().SetBool("InWater", true);
         }
         if(i == 1){

@@ -28,9 +28,9 @@ public class Pause : MonoBehaviour
     {
         if (paused)
         {
-            // This is set every frame while paused, and line 67 sets it back to 1 whenever the
-            // menu is closed. Any other script that changes timeScale is overridden on the next
-            // frame.
+            // This is set every frame while paused, and the else branch below sets it back to 1
+            // whenever the menu is closed. Any other script that changes timeScale is overridden
+            // on the next frame.
             Time.timeScale = 0;
 
             if(pC.player.GetButtonDown("Action"))
