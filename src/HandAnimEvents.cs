@@ -123,7 +123,7 @@ public class HandAnimEvents : MonoBehaviour {
     /// destroys the old player.
     /// </summary>
     public void ReactivatePlayer(){
-        bool[] bools = GetComponentInParent<PlayerController>().gunsThatCanBeUsed;
+        bool[] usableGuns = GetComponentInParent<PlayerController>().gunsThatCanBeUsed;
         int gunIndex = 0;
         // If no possible gun matches the current one by name, index 0 is used.
         for(int i = 0; i < GetComponentInParent<PlayerController>().gunsThatCanBeUsed.Length; i++){
@@ -145,7 +145,7 @@ public class HandAnimEvents : MonoBehaviour {
         newPlayer.GetComponent<PlayerController>().handAnim.runtimeAnimatorController = rac;
         newPlayer.GetComponent<PlayerController>().xAngle = xAngle;
         newPlayer.GetComponent<PlayerController>().yAngle = yAngle;
-        newPlayer.GetComponent<PlayerController>().gunsThatCanBeUsed = bools;
+        newPlayer.GetComponent<PlayerController>().gunsThatCanBeUsed = usableGuns;
         newPlayer.GetComponent<PlayerController>().currentGun = newPlayer.GetComponentInParent<PlayerController>().possibleGuns[gunIndex];
         newPlayer.GetComponent<PlayerController>().moveSpeed = 5;
         newPlayer.GetComponent<PlayerController>().health = GetComponentInParent<PlayerController>().health;
